@@ -1,0 +1,17 @@
+/*
+ * Both Unity callbacks are empty, so the component adds no behaviour.
+ */
+using UnityEngine;
+
+public class DMMarkerCoin : MonoBehaviour 
+{
+	
+	
+	private void Start()
+	{
+	}
+	
+	private void Update()
+	{
+	}
+}
