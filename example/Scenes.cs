@@ -56,9 +56,11 @@ public static class Scenes
 	}
 
 	/// <summary>A button labelled by the child Text "Text" + its name.</summary>
-	static Button Labelled(string name, GameObject parent, UnityAction onClick)
+	static Button Labelled(string name, GameObject parent, UnityAction onClick, string text = "")
 	{
-		return Btn(name, parent, onClick, "Text" + name);
+		Button button = Btn(name, parent, onClick, "Text" + name);
+		button.GetComponentInChildren<Text>().text = text;
+		return button;
 	}
 
 	static Sprite Art(string name) { return new Sprite(name); }
@@ -369,12 +371,12 @@ public static class Scenes
 		DMGameManager gm = Go("GameManager").AddComponent<DMGameManager>();
 		DMScoreManager score = Go("ScoreManager").AddComponent<DMScoreManager>();
 		gm.menuCanvas = Go("MenuCanvas");
-		Labelled("StartGame", gm.menuCanvas, gm.StartGame);
+		Labelled("StartGame", gm.menuCanvas, gm.StartGame, "Start Game");
 		gm.gameCanvas = Go("GameCanvas", null, false);
 		score.scoreText = Label("ScoreText", gm.gameCanvas);
-		Labelled("IncreaseScore", gm.gameCanvas, score.IncreaseScore);
-		Labelled("ClearScore", gm.gameCanvas, score.ClearScore);
-		Labelled("BackToMenu", gm.gameCanvas, gm.BackToMenu);
+		Labelled("IncreaseScore", gm.gameCanvas, score.IncreaseScore, "+1");
+		Labelled("ClearScore", gm.gameCanvas, score.ClearScore, "Clear");
+		Labelled("BackToMenu", gm.gameCanvas, gm.BackToMenu, "Back To Menu");
 
 		GameObject coin = Go("Coin");
 		coin.transform.position = new Vector3(5f, 0f, 0f);

@@ -288,7 +288,7 @@ public class LevelingController : MonoBehaviour
         // Update selectable championls
         for (int i = 0; i < 3; i++)
         {
-            tmpChampionInfo = (ChampionInfo) gameSaveData.champions[i];
+            tmpChampionInfo = (ChampionInfo) gameSaveData.champions[i + scrollPosition];
             if (!tmpChampionInfo.unlocked)
             {
                 championsSelectable[i].GetComponent<Button>().interactable = false;

@@ -174,10 +174,10 @@ public class MainController : MonoBehaviour {
 			//рисуем иконку
 			itemsToCollectIcon.sprite = itemsToCollectSprite;
 			int frameBlueRed;
-			if (itemsToCollectType <= 4) {
-				frameBlueRed = 1; //голубым
+			if (itemsToCollectType <= 3) {
+				frameBlueRed = 1; //красной
 			} else {
-				frameBlueRed = 2; //красной
+				frameBlueRed = 2; //голубой
 			}
 			GameObject imageFrameBlue = ServiceFuncs.getChildGameObject (itemsToCollectIcon.gameObject, "ImageItemToCollectFrameBlue");
 			GameObject imageFrameRed = ServiceFuncs.getChildGameObject (itemsToCollectIcon.gameObject, "ImageItemToCollectFrameRed");
@@ -2236,11 +2236,11 @@ public class MainController : MonoBehaviour {
 				}
 				break;
 			case 9:
-				Destroy (animations [0].animationObjects [0], 1f);
+				Destroy (animations [i].animationObjects [0], 1f);
 				break;
 			case 13:
 			case 14:
-				Destroy (animations [1].animationObjects [0], 2f);
+				Destroy (animations [i].animationObjects [0], 2f);
 				break;
 			case 15:
 				speed = 5.5f;
