@@ -58,8 +58,8 @@ public static class Scenes
 	/// <summary>A button labelled by the child Text "Text" + its name.</summary>
 	static Button Labelled(string name, GameObject parent, UnityAction onClick, string text = "")
 	{
-		Button button = Btn(name, parent, onClick, "Text" + name);
-		button.GetComponentInChildren<Text>().text = text;
+		Button button = Btn(name, parent, onClick);
+		Label("Text" + name, button.gameObject, text);
 		return button;
 	}
 

@@ -464,8 +464,14 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null && !go.kept) DestroyNow(go);
 			int first = objects.Count;
 			suspendWake++;
-			SceneManagement.SceneManager.Build(scene);
-			suspendWake--;
+			try
+			{
+				SceneManagement.SceneManager.Build(scene);
+			}
+			finally
+			{
+				suspendWake--;
+			}
 			List<GameObject> made = objects.GetRange(first, objects.Count - first);
 			foreach (GameObject go in made) if (!go.destroyed && go.transform.parent == null) Wake(go);
 		}
