@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests : Play
+{
+	const int Minion = 100;
+
+	static MainController Battle { get { return The<MainController>(); } }
+
+	/// <summary>Starts a battle at the level with the champion, its skill levels and the elixir.</summary>
+	static MainController Fight(int level, int champion = 0, int elixir = 0, int[] skills = null, int aaLevel = 0, int seed = 4242)
+	{
+		PlayerData data = Save;
+		data.currentLevel = level;
+		data.gameSeed = seed;
+		data.activeChampionId = champion;
+		data.activeElixir = elixir;
+		ChampionInfo info = (ChampionInfo)data.champions[champion];
+		info.unlocked = true;
+		info.paramsLevels[0] = aaLevel;
+		if (skills != null) info.skillsLevels = skills;
+		Save = data;
+		Start("Main");
+		return Battle;
+	}
+
+	static string Px(int i, int j)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "{0:0} {1:0}", 240 + (-2.798 + 0.93 * (i - 1)) / 0.01375, 400 + (-2.24 + 0.93 * (j - 1)) / 0.01375);
+	}
+
+	static string Drag(int i1, int j1, int i2, int j2) { return Type("drag " + Px(i1, j1) + " " + Px(i2, j2)) + Settle(); }
+
+	static string Tap(int i, int j) { return Drag(i, j, i, j); }
+
+	/// <summary>Runs frames until the board waits for input again.</summary>
+	static string Settle()
+	{
+		string output = "";
+		MainController mc = Battle;
+		for (int k = 0; k < 900; k++)
+		{
+			bool animating = false;
+			for (int a = 1; a < 4; a++) animating |= mc.animations[a].inProgress && !mc.animations[a].persistent;
+			if (mc.actionState <= 0 && !animating) break;
+			output += Type("frames 1");
+		}
+		return output;
+	}
+
+	static int[,] Types(MainController mc)
+	{
+		int[,] t = new int[21, 8];
+		for (int j = 1; j <= 20; j++) for (int i = 1; i <= 7; i++) t[j, i] = mc.items[j, i].itemType;
+		return t;
+	}
+
+	static bool HasLine(int[,] t, int rows)
+	{
+		for (int j = 1; j <= rows; j++) for (int i = 1; i <= 7; i++)
+		{
+			if (i <= 5 && t[j, i + 1] == t[j, i] && t[j, i + 2] == t[j, i]) return true;
+			if (j <= rows - 2 && t[j + 1, i] == t[j, i] && t[j + 2, i] == t[j, i]) return true;
+		}
+		return false;
+	}
+
+	/// <summary>A swap of two neighbouring items, none a minion, that makes a line, or that makes none.</summary>
+	static int[] FindSwap(MainController mc, bool makesLine)
+	{
+		int[,] t = Types(mc);
+		for (int j = 1; j <= 9; j++) for (int i = 1; i <= 7; i++)
+			for (int d = 0; d < 2; d++)
+			{
+				int i2 = i + 1 - d, j2 = j + d;
+				if (i2 > 7 || j2 > 9 || t[j, i] == Minion || t[j2, i2] == Minion) continue;
+				int a = t[j, i];
+				t[j, i] = t[j2, i2];
+				t[j2, i2] = a;
+				bool line = HasLine(t, 9);
+				t[j2, i2] = t[j, i];
+				t[j, i] = a;
+				if (line == makesLine) return new int[] { i, j, i2, j2 };
+			}
+		return null;
+	}
+
+	static string PlayTurn(MainController mc, bool makesLine = true)
+	{
+		int[] s = FindSwap(mc, makesLine) ?? FindSwap(mc, !makesLine);
+		return Drag(s[0], s[1], s[2], s[3]);
+	}
+
+	static List<int[]> Minions(MainController mc, int rows = 9)
+	{
+		List<int[]> found = new List<int[]>();
+		for (int j = 1; j <= rows; j++) for (int i = 1; i <= 7; i++) if (mc.items[j, i].itemType == Minion) found.Add(new int[] { i, j });
+		return found;
+	}
+
+	/// <summary>Turns the item at (i, j) into a plain minion, as a new minion is made at the top.</summary>
+	static Item MakeMinion(MainController mc, int i, int j)
+	{
+		Item item = mc.items[j, i];
+		item.Initialize(item.ItemId, j, i, Minion, item.itemObject, mc.gameSaveData.currentLevel);
+		return item;
+	}
+
+	static Color32 Color32Of(Color c) { return new Color32((byte)Mathf.RoundToInt(c.r * 255), (byte)Mathf.RoundToInt(c.g * 255), (byte)Mathf.RoundToInt(c.b * 255), 255); }
+
+	[Fact]
+	public void TheLevelIsSetUpFromTheSave()
+	{
+		string[,] levels = {
+			{ "1", "Level 1: Destroy 3 minions" }, { "2", "Level 2: Destroy 5 minions" }, { "12", "Level 12: Hold on 9 turns" },
+			{ "14", "Level 14: Collect 3" }, { "15", "Level 15: Destroy 3 super minions" }, { "20", "Level 20: Destroy a siege minion" },
+			{ "71", "Level 71: Destroy 10 minions" }
+		};
+		for (int k = 0; k < levels.GetLength(0); k++)
+		{
+			MainController mc = Fight(int.Parse(levels[k, 0]));
+			Assert.Equal(levels[k, 1], TextOf("textTask"));
+			Assert.Equal(k == 3, Shown("itemsToCollectIcon"));
+			Assert.False(HasLine(Types(mc), 20));
+			Assert.NotEmpty(Minions(mc, 20));
+		}
+		Assert.Equal("Turn: 1", TextOf("textTurn"));
+		Assert.Equal("0/3", TextOf("textAttack"));
+		Assert.Equal("Mana: 0/3", TextOf("textMana"));
+		Assert.Equal("10", TextOf("textTowerDurability"));
+		for (int i = 0; i < 4; i++) Assert.False(Interactable("buttonSkill" + i));
+	}
+
+	[Fact]
+	public void TheCollectIconTakesTheFrameOfItsItem()
+	{
+		bool sawItem4 = false, sawRed = false;
+		for (int seed = 1; seed < 300 && !(sawItem4 && sawRed); seed++)
+		{
+			MainController mc = Fight(7, seed: seed);
+			string sprite = mc.itemsToCollectIcon.sprite.name;
+			bool red = sprite.StartsWith("Attack");
+			Assert.Equal(red, Shown("ImageItemToCollectFrameRed"));
+			Assert.Equal(!red, Shown("ImageItemToCollectFrameBlue"));
+			sawItem4 |= sprite == "Mana4";
+			sawRed |= red;
+		}
+		Assert.True(sawItem4 && sawRed);
+	}
+
+	[Fact]
+	public void ElixirsApplyToTheLevel()
+	{
+		Fight(11, elixir: 1);
+		Assert.Equal("3/3", TextOf("textAttack"));
+		Assert.Equal("Mana: 3/3", TextOf("textMana"));
+		Assert.True(Interactable("buttonSkill0") && Interactable("buttonSkill1") && Interactable("buttonSkill2"));
+		Assert.False(Interactable("buttonSkill3"));
+
+		MainController mc = Fight(11, elixir: 2);
+		Assert.Equal("2", TextOf("skillsMPs0"));
+		Assert.Equal(3, mc.activeChampionData.skillsCD[0]);
+
+		mc = Fight(11, elixir: 3);
+		for (int turn = 0; turn < 20 && TextOf("textAttack").StartsWith("0/"); turn++) PlayTurn(mc);
+		int[] m = Minions(mc)[0];
+		Item target = mc.items[m[1], m[0]];
+		float hp = target.minionHP;
+		Tap(m[0], m[1]);
+		Assert.Equal(hp - 5f, target.minionHP);
+	}
+}
