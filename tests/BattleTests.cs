@@ -172,4 +172,151 @@ public class BattleTests : Play
 		Tap(m[0], m[1]);
 		Assert.Equal(hp - 5f, target.minionHP);
 	}
+
+	[Fact]
+	public void ASwapThatMakesALineScoresAndOneThatMakesNoneStillEndsTheTurn()
+	{
+		MainController mc = Fight(11);
+		Assert.Contains("Turn: 1", TextOf("textTurn"));
+		int[] m = Minions(mc)[0];
+		int[] s = FindSwap(mc, true);
+		int ni = m[0] < 7 && mc.items[m[1], m[0] + 1].itemType != Minion ? m[0] + 1 : m[0] - 1;
+		Drag(m[0], m[1], ni, m[1]);
+		Drag(500, 500, 500, 420);
+		Assert.Equal("Turn: 1", TextOf("textTurn"));
+
+		Item a = mc.items[s[1], s[0]], b = mc.items[s[3], s[2]];
+		Drag(s[0], s[1], s[2], s[3]);
+		Assert.Equal("Turn: 2", TextOf("textTurn"));
+		Assert.True(a.itemObject == null || b.itemObject == null);
+		Assert.True(TextOf("textAttack") != "0/3" || TextOf("textMana") != "Mana: 0/3");
+		Assert.False(HasLine(Types(mc), 9));
+		for (int j = 1; j <= 20; j++)
+			for (int i = 1; i <= 7; i++)
+				Assert.True(mc.items[j, i].itemObject.transform.position == new Vector3(-2.798f + 0.93f * (i - 1), -2.24f + 0.93f * (j - 1), mc.items[j, i].itemType == Minion ? -1f : 0f));
+
+		s = FindSwap(mc, false);
+		a = mc.items[s[1], s[0]];
+		Drag(s[0], s[1], s[2], s[3]);
+		Assert.Equal("Turn: 3", TextOf("textTurn"));
+		Assert.True(a.itemObject != null);
+	}
+
+	[Fact]
+	public void MinionsStepTowardTheTowerHitItAndNewOnesComeIn()
+	{
+		MainController mc = Fight(11);
+		Dictionary<Item, int> rows = new Dictionary<Item, int>();
+		foreach (int[] m in Minions(mc)) rows[mc.items[m[1], m[0]]] = m[1];
+		HashSet<Item> first = new HashSet<Item>();
+		foreach (int[] m in Minions(mc, 20)) first.Add(mc.items[m[1], m[0]]);
+		PlayTurn(mc, false);
+		foreach (int[] m in Minions(mc))
+		{
+			Item item = mc.items[m[1], m[0]];
+			if (rows.ContainsKey(item)) Assert.True(m[1] < rows[item] || m[1] == 1 || mc.items[m[1] - 1, m[0]].itemType == Minion);
+		}
+
+		for (int turn = 0; turn < 40 && TextOf("textTowerDurability") == "10"; turn++) PlayTurn(mc);
+		int durability = int.Parse(TextOf("textTowerDurability"));
+		Assert.InRange(durability, 0, 9);
+		Color32 colour = Color32Of(Find("textTowerDurability").GetComponent<Text>().color);
+		if (durability == 9) Assert.Equal((35, 210, 10), (colour.r, colour.g, colour.b));
+		Assert.NotEqual((byte)255, colour.g);
+		bool newcomer = false;
+		foreach (int[] m in Minions(mc, 20)) newcomer |= !first.Contains(mc.items[m[1], m[0]]);
+		Assert.True(newcomer);
+	}
+
+	[Fact]
+	public void MinionsStepUnlessFrozenStunnedOrBlocked()
+	{
+		MainController mc = null;
+		List<int> free = new List<int>();
+		for (int seed = 1; free.Count < 4; seed++)
+		{
+			mc = Fight(11, seed: seed);
+			free.Clear();
+			for (int i = 1; i <= 7; i++)
+			{
+				bool clear = true;
+				for (int j = 1; j <= 8; j++) clear &= mc.items[j, i].itemType != Minion;
+				if (clear) free.Add(i);
+			}
+		}
+		Item hitter = MakeMinion(mc, free[0], 1), blocked = MakeMinion(mc, free[0], 2);
+		Item frozen = MakeMinion(mc, free[1], 6), stunned = MakeMinion(mc, free[2], 6), walker = MakeMinion(mc, free[3], 6);
+		frozen.PutEffect(1, 2);
+		stunned.PutEffect(4, 3);
+		mc.actionState = 6;
+		mc.turnState = 1;
+		mc.ProcessMinionsMovement();
+		Assert.True(hitter.match);
+		Assert.Equal("9", TextOf("textTowerDurability"));
+		Assert.Same(blocked, mc.items[2, free[0]]);
+		Assert.Same(frozen, mc.items[6, free[1]]);
+		Assert.Same(stunned, mc.items[6, free[2]]);
+		Assert.Same(walker, mc.items[5, free[3]]);
+	}
+
+	[Fact]
+	public void TappingAMinionWithAttacksDamagesThenKillsIt()
+	{
+		MainController mc = Fight(1, elixir: 1);
+		int[] m = Minions(mc)[0];
+		Item minion = mc.items[m[1], m[0]];
+		Tap(m[0], m[1]);
+		Assert.Equal(2f, minion.minionHP);
+		Assert.Equal("2/3", TextOf("textAttack"));
+		int[] other = FindSwap(mc, false);
+		Tap(other[0], other[1]);
+		Assert.Equal("2/3", TextOf("textAttack"));
+
+		Tap(m[0], m[1]);
+		Assert.True(minion.itemObject == null);
+		Assert.Equal(2, mc.minionsLeft);
+		Assert.Equal("Level 1: Destroy 2 minions", TextOf("textTask"));
+		Assert.Equal("1/3", TextOf("textAttack"));
+		Assert.Equal("Turn: 1", TextOf("textTurn"));
+	}
+
+	static readonly Dictionary<int, int> targetDamage = new Dictionary<int, int> {
+		{ 1, 15 }, { 3, 14 }, { 6, 45 }, { 7, 26 }, { 9, 50 }, { 10, 10 }, { 12, 30 }, { 13, 46 }, { 14, 47 }, { 16, 56 }, { 17, 32 }, { 18, 100 } };
+	static readonly Dictionary<int, int> targetEffect = new Dictionary<int, int> { { 1, 1 }, { 3, 1 }, { 5, 3 }, { 6, 4 }, { 10, 5 }, { 17, 6 }, { 18, 4 } };
+
+	[Fact]
+	public void EachSkillIsPaidHitsAndItsAnimationEnds()
+	{
+		for (int skill = 1; skill <= 18; skill++)
+		{
+			int champion = (skill - 1) / 3, local = (skill - 1) % 3 + 1;
+			PlayerData data = Save;
+			((ChampionInfo)data.champions[champion]).manaMax = 9;
+			Save = data;
+			MainController mc = Fight(11, champion, 1, new int[] { 1, 1, 1 });
+			float total = 0f;
+			foreach (int[] m in Minions(mc))
+			{
+				Item item = mc.items[m[1], m[0]];
+				item.minionHP = item.minionHPMax = 1000f;
+				total += 1000f;
+			}
+			int[] t = Minions(mc)[0];
+			Item target = mc.items[t[1], t[0]];
+			string output = Type("click buttonSkill" + local);
+			if (mc.activeChampionData.isSkillshot[champion, local - 1] != 0) output += Tap(t[0], t[1]);
+			output += Settle();
+
+			Assert.DoesNotContain("[exception]", output);
+			Assert.Equal("Mana: " + (9 - mc.activeChampionData.skillsMP[local - 1]) + "/9", TextOf("textMana"));
+			Assert.Equal(mc.activeChampionData.skillsCD[local - 1].ToString(), TextOf("skillsCDs" + (local - 1)));
+			Assert.False(Interactable("buttonSkill" + local));
+			for (int a = 1; a < 4; a++) Assert.False(mc.animations[a].inProgress && !mc.animations[a].persistent);
+			float left = 0f;
+			foreach (int[] m in Minions(mc, 20)) if (mc.items[m[1], m[0]].minionHPMax == 1000f) left += mc.items[m[1], m[0]].minionHP;
+			if (skill != 4 && skill != 5) Assert.True(left < total, "skill " + skill + " dealt no damage");
+			if (targetDamage.ContainsKey(skill)) Assert.Equal(1000f - targetDamage[skill], target.minionHP);
+			if (targetEffect.ContainsKey(skill)) Assert.True(target.HasEffect(targetEffect[skill]), "skill " + skill + " put no effect");
+		}
+	}
 }
