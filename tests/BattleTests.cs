@@ -18,6 +18,7 @@ public class BattleTests : Play
 		data.gameSeed = seed;
 		data.activeChampionId = champion;
 		data.activeElixir = elixir;
+		data.gold = 100 * data.obfGold;
 		ChampionInfo info = (ChampionInfo)data.champions[champion];
 		info.unlocked = true;
 		info.paramsLevels[0] = aaLevel;
@@ -317,6 +318,242 @@ public class BattleTests : Play
 			if (skill != 4 && skill != 5) Assert.True(left < total, "skill " + skill + " dealt no damage");
 			if (targetDamage.ContainsKey(skill)) Assert.Equal(1000f - targetDamage[skill], target.minionHP);
 			if (targetEffect.ContainsKey(skill)) Assert.True(target.HasEffect(targetEffect[skill]), "skill " + skill + " put no effect");
+			// Skill 17 has no animation of its own: the stand-in object it makes is never removed, as in the game.
+			if (mc.animations[local].persistent || skill == 17) continue;
+			Type("frames 150");
+			foreach (GameObject prefab in mc.animationPrefabs)
+				Assert.True(GameObject.Find(prefab.name + "(Clone)") == null, "skill " + skill + " left " + prefab.name);
 		}
+	}
+
+	static Item Cast(MainController mc, int skill, int i, int j)
+	{
+		Item target = mc.items[j, i];
+		Type("click buttonSkill" + ((skill - 1) % 3 + 1));
+		Tap(i, j);
+		return target;
+	}
+
+	static int Row(MainController mc, Item item)
+	{
+		for (int j = 1; j <= 20; j++) for (int i = 1; i <= 7; i++) if (mc.items[j, i] == item) return j;
+		return 0;
+	}
+
+	[Fact]
+	public void SkillEffectsWorkOverTheTurns()
+	{
+		MainController mc = Fight(11, 3, 1, new int[] { 1, 1, 1 });
+		int[] t = Minions(mc)[0];
+		Item drained = mc.items[t[1], t[0]];
+		drained.minionHP = drained.minionHPMax = 1000f;
+		Cast(mc, 10, t[0], t[1]);
+		Assert.Equal(990f, drained.minionHP);
+		PlayTurn(mc, false);
+		Assert.Equal(980f, drained.minionHP);
+
+		mc = Fight(11, 1, 1, new int[] { 1, 1, 1 });
+		List<int[]> minions = Minions(mc);
+		Item cursed = mc.items[minions[0][1], minions[0][0]];
+		Cast(mc, 5, minions[0][0], minions[0][1]);
+		Assert.True(cursed.HasEffect(3));
+		mc.DamageMinion(minions[0][1], minions[0][0], 1000, 0);
+		bool passedOn = false;
+		foreach (int[] m in Minions(mc)) passedOn |= mc.items[m[1], m[0]] != cursed && mc.items[m[1], m[0]].HasEffect(3);
+		Assert.True(passedOn);
+
+		mc = Fight(11, 5, 1, new int[] { 1, 1, 1 });
+		t = Minions(mc)[0];
+		Item tossed = mc.items[t[1], t[0]];
+		tossed.minionHP = tossed.minionHPMax = 1000f;
+		Cast(mc, 16, t[0], t[1]);
+		Assert.Equal(944f, tossed.minionHP);
+		Assert.Equal(System.Math.Min(t[1] + 5, 9), Row(mc, tossed));
+
+		mc = Fight(11, 4, 1, new int[] { 1, 1, 1 });
+		t = Minions(mc)[0];
+		Tap(t[0], t[1]);
+		Assert.Equal("2/3", TextOf("textAttack"));
+		int row = t[1] > 5 ? t[1] - 3 : t[1] + 3;
+		Item below = MakeMinion(mc, t[0], row - 1), above = MakeMinion(mc, t[0], row);
+		Cast(mc, 13, t[0], row);
+		Assert.True(above.minionHP <= 0 && below.minionHP <= 0);
+		Assert.Equal("3/3", TextOf("textAttack"));
+	}
+
+	[Fact]
+	public void KillsCountTowardTheirGoalAndOnlyMinionsTakeDamage()
+	{
+		MainController mc = Fight(15);
+		int[] super = null;
+		foreach (int[] m in Minions(mc, 20)) if (mc.items[m[1], m[0]].minionType == 2) super = m;
+		mc.DamageMinion(super[1], super[0], 1000, 0);
+		Settle();
+		Assert.Equal("Level 15: Destroy 2 super minions", TextOf("textTask"));
+
+		mc = Fight(11);
+		int[] s = FindSwap(mc, false);
+		mc.DamageMinion(s[1], s[0], 1000, 1);
+		Assert.False(mc.items[s[1], s[0]].match || mc.items[s[1], s[0]].HasEffect(1));
+		int[] t = Minions(mc)[0];
+		mc.DamageMinion(t[1], t[0], 2, 4);
+		Assert.True(mc.items[t[1], t[0]].HasEffect(4));
+		Assert.Equal(8, mc.minionsLeft);
+
+		mc = Fight(20);
+		int[] siege = null;
+		foreach (int[] m in Minions(mc, 20)) if (mc.items[m[1], m[0]].minionType == 3) siege = m;
+		mc.DamageMinion(siege[1], siege[0], 1000, 0);
+		Settle();
+		Assert.True(Shown("panelResults") && Shown("resultImage0") && Shown("TextVictory0"));
+	}
+
+	/// <summary>Sets the cells to the type when that makes them the board's only line.</summary>
+	static bool Craft(MainController mc, int[][] cells, int type)
+	{
+		int[,] t = Types(mc);
+		foreach (int[] c in cells) t[c[1], c[0]] = type;
+		for (int j = 1; j <= 9; j++)
+			for (int i = 1; i <= 7; i++)
+			{
+				bool crafted = System.Array.Exists(cells, c => c[0] == i && c[1] == j);
+				bool inLine = false;
+				for (int k = -2; k <= 0; k++)
+				{
+					inLine |= i + k >= 1 && i + k + 2 <= 7 && t[j, i + k] == t[j, i] && t[j, i + k + 1] == t[j, i] && t[j, i + k + 2] == t[j, i];
+					inLine |= j + k >= 1 && j + k + 2 <= 9 && t[j + k, i] == t[j, i] && t[j + k + 1, i] == t[j, i] && t[j + k + 2, i] == t[j, i];
+				}
+				if (inLine != crafted) return false;
+			}
+		foreach (int[] c in cells)
+		{
+			Item item = type == Minion ? MakeMinion(mc, c[0], c[1]) : mc.items[c[1], c[0]];
+			item.itemType = type;
+			item.resource = type <= 3 ? 1 : 2;
+		}
+		return true;
+	}
+
+	static void Match(MainController mc, int[][] cells, int first, int last)
+	{
+		int type = first;
+		while (!Craft(mc, cells, type)) Assert.True(++type <= last);
+		mc.actionState = 2;
+		Settle();
+	}
+
+	[Fact]
+	public void LinesGiveAttacksOrManaAndThreeMinionsMergeIntoASuperMinion()
+	{
+		MainController mc = Fight(11);
+		Match(mc, new[] { new[] { 1, 1 }, new[] { 2, 1 }, new[] { 3, 1 } }, 0, 3);
+		Assert.Equal("3/3", TextOf("textAttack"));
+		Assert.Equal("Mana: 0/3", TextOf("textMana"));
+
+		mc = Fight(11);
+		Match(mc, new[] { new[] { 2, 1 }, new[] { 2, 2 }, new[] { 2, 3 }, new[] { 2, 4 } }, 4, 7);
+		Assert.Equal("0/3", TextOf("textAttack"));
+		Assert.Equal("Mana: 2/3", TextOf("textMana"));
+
+		mc = Fight(11);
+		Item[] three = { mc.items[2, 4], mc.items[2, 5], mc.items[2, 6] };
+		Match(mc, new[] { new[] { 4, 2 }, new[] { 5, 2 }, new[] { 6, 2 } }, Minion, Minion);
+		Assert.True(three[0].itemObject == null && three[2].itemObject == null);
+		Assert.Equal("SuperMinion", three[1].itemObject.GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(35f, three[1].minionHPMax);
+		Assert.Equal(4f, three[1].minionDamage);
+	}
+
+	static int Gold(PlayerData data) { return Mathf.RoundToInt(data.gold / data.obfGold); }
+
+	[Fact]
+	public void VictoryPaysGoldAndOpensTheNextLevel()
+	{
+		MainController mc = Fight(1, elixir: 1, aaLevel: 2);
+		int gold = Gold(Save);
+		for (int turn = 0; turn < 30 && !Shown("panelResults"); turn++)
+		{
+			foreach (int[] m in Minions(mc)) if (!TextOf("textAttack").StartsWith("0/") && !Shown("panelResults")) Tap(m[0], m[1]);
+			if (!Shown("panelResults")) PlayTurn(mc);
+		}
+		Assert.True(Shown("TextVictory0") && Shown("resultImage0"));
+		Assert.Equal("VICTORY", TextOf("TextVictory0"));
+		bool flawless = TextOf("textTowerDurability") == "10";
+		Assert.Equal("Gold earned: " + (flawless ? 11 : 10), TextOf("textGold"));
+		Assert.Equal(flawless ? "Perfect!" : "", TextOf("TextFlawless"));
+		PlayerData saved = Save;
+		Assert.Equal(2, saved.currentLevel);
+		Assert.Equal(0, saved.activeElixir);
+		Assert.Equal(gold + (flawless ? 11 : 10), Gold(saved));
+		Assert.Contains("[scene] Leveling", Type("click EndContinueButton"));
+	}
+
+	[Fact]
+	public void DefeatPaysNothingUnlessThirtyItemsWereMatched()
+	{
+		CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
+		MainController mc = Fight(11, elixir: 2);
+		int gold = Gold(Save);
+		MakeMinion(mc, 4, 1).minionDamage = 10f;
+		PlayTurn(mc, false);
+		Assert.True(Shown("TextDefeat1") && Shown("resultImage1"));
+		Assert.Equal("ПОРАЖЕНИЕ", TextOf("TextDefeat1"));
+		Assert.Equal("Получено золота: 0", TextOf("textGold"));
+		Assert.Equal("0", TextOf("textTowerDurability"));
+		Assert.Equal(11, Save.currentLevel);
+		Assert.Equal(2, Save.activeElixir);
+		Assert.Equal(gold, Gold(Save));
+
+		for (int seed = 1; seed == 1 || Shown("panelResults"); seed++)
+		{
+			mc = Fight(11, seed: seed);
+			for (int turn = 0; turn < 10; turn++) PlayTurn(mc);
+		}
+		MakeMinion(mc, 4, 1).minionDamage = 10f;
+		PlayTurn(mc, false);
+		Assert.Equal("Получено золота: 1", TextOf("textGold"));
+		Assert.Equal(gold + 1, Gold(Save));
+	}
+
+	[Fact]
+	public void PauseStopsTimeUntilContinueAndItsButtonsLeave()
+	{
+		MainController mc = Fight(11);
+		Type("key Escape");
+		Assert.True(Shown("panelExit"));
+		Assert.Equal(0f, Time.timeScale);
+		int[] s = FindSwap(mc, true);
+		Drag(s[0], s[1], s[2], s[3]);
+		Assert.Equal("Turn: 1", TextOf("textTurn"));
+		Type("click ContinueButton");
+		Assert.False(Shown("panelExit"));
+		Assert.Equal(1f, Time.timeScale);
+
+		Type("click championPortrait");
+		Assert.True(Shown("panelExit"));
+		Assert.Contains("[scene] Leveling", Type("click ReturnButton"));
+		Assert.Equal(1f, Time.timeScale);
+
+		Fight(11);
+		Type("key Escape");
+		Assert.Contains("[application] quit", Type("click ExitButton"));
+	}
+
+	[Fact]
+	public void HelpShowsOnLevelOneEveryOtherTurnUntilItsFifthPage()
+	{
+		MainController mc = Fight(1);
+		for (int page = 1; page <= 5; page++)
+		{
+			while (mc.turnCount < 2 * page - 1) PlayTurn(mc);
+			Assert.True(Shown("Help" + page));
+			Assert.Equal("Help", TextOf("TextHelp" + page + "Title"));
+			Type("click Help" + page + "Continue");
+			Assert.False(Shown("Help" + page));
+		}
+		Assert.Equal("Tap on champion portrait to open MENU.", TextOf("TextHelp5Text"));
+
+		Fight(2);
+		Assert.False(Shown("Help1"));
 	}
 }
