@@ -55,7 +55,7 @@ public static class Host
 				KeyCode key;
 				if (words.Length != 2 || !Enum.TryParse(words[1], out key))
 				{
-					Console.WriteLine("usage: key KEYCODE (Escape, Menu, Return, Space)");
+					Console.WriteLine("usage: key KEYCODE (Escape or Menu)");
 					break;
 				}
 				Input.Feed(false, false, Input.mousePosition, key);

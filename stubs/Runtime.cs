@@ -14,11 +14,11 @@ namespace UnityEngine
 
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-	public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Menu }
+	public enum KeyCode { None, Escape, Menu }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
-	public enum SystemLanguage { ChineseSimplified, English, Russian, Unknown }
+	public enum SystemLanguage { ChineseSimplified, English, Russian }
 
 	public struct Touch
 	{
@@ -75,15 +75,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 480;
-		public static int height { get; private set; } = 800;
+		public static int width { get { return 480; } }
+		public static int height { get { return 800; } }
 		public static int sleepTimeout = -2;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
 	}
 
 	public static class Application
