@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
+			GameObject source = original as GameObject;
 			EngineLoop.suspendWake++;
 			GameObject clone = source.Clone(null);
 			EngineLoop.suspendWake--;
@@ -53,8 +53,7 @@ namespace UnityEngine
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			EngineLoop.Wake(clone);
-			if (original is GameObject) return clone as T;
-			return clone.GetComponent(original.GetType()) as T;
+			return clone as T;
 		}
 	}
 

@@ -100,4 +100,16 @@ public class MenuTests : Play
 		Assert.DoesNotContain("[audio] music", Type("frames 5000"));
 		Assert.Contains("[audio] music: Track", Type("frames 500"));
 	}
+
+	[Fact]
+	public void LevelingShopAndBattleStartATrackWhenNoneIsPlaying()
+	{
+		Start("MainMenu");
+		foreach (string scene in new[] { "Leveling", "Shop", "Main" })
+		{
+			Type("load " + scene);
+			SoundManager.instance.StopPlay();
+			Assert.Contains("[audio] music: Track", Type("frames 1"));
+		}
+	}
 }

@@ -51,9 +51,8 @@ public abstract class Play
 
 	protected static bool Shown(string name) { return Find(name).activeInHierarchy; }
 
-	protected static T The<T>() where T : Component { return GameObject.Find("Controller") is GameObject c && c.GetComponent<T>() != null ? c.GetComponent<T>() : FindComponent<T>(); }
-
-	static T FindComponent<T>() where T : Component
+	/// <summary>The scene's component of that type.</summary>
+	protected static T The<T>() where T : Component
 	{
 		foreach (GameObject go in EngineLoop.AllObjects()) if (go.GetComponent<T>() != null) return go.GetComponent<T>();
 		return null;
