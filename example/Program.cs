@@ -38,10 +38,9 @@ public static class Host
 				break;
 			case "drag":
 				float[] p = new float[4];
-				if (words.Length != 5 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[0])
-					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out p[1])
-					|| !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out p[2])
-					|| !float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out p[3]))
+				bool numbers = words.Length == 5;
+				for (int k = 0; k < 4 && numbers; k++) numbers = float.TryParse(words[k + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[k]);
+				if (!numbers)
 				{
 					Console.WriteLine("usage: drag X1 Y1 X2 Y2");
 					break;

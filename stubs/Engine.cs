@@ -352,7 +352,7 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				if (go.activeInHierarchy) ActiveChanged(go, false);
-				foreach (GameObject g in go.Hierarchy().ToList())
+				foreach (GameObject g in new List<GameObject>(go.Hierarchy()))
 				{
 					g.destroyed = true;
 					foreach (Component c in g.components) c.destroyed = true;
@@ -372,8 +372,6 @@ namespace UnityEngine
 			}
 		}
 
-		static List<GameObject> ToList(this IEnumerable<GameObject> e) { return new List<GameObject>(e); }
-
 		internal static void WakeBehaviour(MonoBehaviour b)
 		{
 			if (!b.awoken)
@@ -388,16 +386,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Awake (and OnEnable) for every behaviour under root that is active and not awake yet.</summary>
+		/// <summary>Awake (and OnEnable) for the behaviours of a new object and its active children.</summary>
 		internal static void Wake(GameObject root)
 		{
-			if (suspendWake > 0) return;
-			foreach (GameObject go in root.Hierarchy().ToList())
-			{
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour b && !b.awoken && !b.destroyed) WakeBehaviour(b);
-			}
+			if (root.activeInHierarchy) ActiveChanged(root, true);
 		}
 
 		internal static void ActiveChanged(GameObject go, bool nowActive, bool isRoot = true)

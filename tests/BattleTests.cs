@@ -464,8 +464,6 @@ public class BattleTests : Play
 		Assert.Equal(4f, three[1].minionDamage);
 	}
 
-	static int Gold(PlayerData data) { return Mathf.RoundToInt(data.gold / data.obfGold); }
-
 	[Fact]
 	public void VictoryPaysGoldAndOpensTheNextLevel()
 	{

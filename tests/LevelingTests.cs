@@ -60,7 +60,7 @@ public class LevelingTests : Play
 		PlayerData saved = Save;
 		Assert.Equal(4, Champion(saved, 5).aaPool);
 		Assert.Equal(2, Champion(saved, 5).paramsLevels[1]);
-		Assert.Equal(13, Mathf.RoundToInt(saved.gold / saved.obfGold));
+		Assert.Equal(13, Gold(saved));
 		Assert.Equal("4", TextOf("textAAPool"));
 		Assert.Equal("13", TextOf("textGold"));
 		Assert.False(Interactable("skillsButtons1") || Interactable("skillsButtons5"));
@@ -127,7 +127,7 @@ public class LevelingTests : Play
 		Type("click imageElixirFrames1", "click ActivateButton");
 		PlayerData saved = Save;
 		Assert.Equal(2, saved.activeElixir);
-		Assert.Equal(38, Mathf.RoundToInt(saved.gold / saved.obfGold));
+		Assert.Equal(38, Gold(saved));
 		Assert.Equal("ElixirFrameActive", Find("imageElixirFrames1").GetComponent<Image>().sprite.name);
 		Assert.False(Shown("panelElixir"));
 		Assert.Contains("ActivateButton is disabled", Type("click imageElixirFrames0", "click ActivateButton"));

@@ -85,7 +85,7 @@ public class MenuTests : Play
 		PlayerData reset = Save;
 		Assert.Equal(1, reset.currentLevel);
 		Assert.False(reset.soundsOn);
-		Assert.Equal(70, Mathf.RoundToInt(reset.gold / reset.obfGold));
+		Assert.Equal(70, Gold(reset));
 		Assert.Equal(data.obfGold, reset.obfGold);
 		Assert.False(((ChampionInfo)reset.champions[2]).unlocked);
 		Assert.Equal("The game was reset", TextOf("TextGameWasReset"));

@@ -43,6 +43,9 @@ public abstract class Play
 		return output.ToString();
 	}
 
+	/// <summary>The gold as the game shows and spends it.</summary>
+	protected static int Gold(PlayerData data) { return Mathf.RoundToInt(data.gold / data.obfGold); }
+
 	protected static GameObject Find(string name) { return Translations.FindAll(name, typeof(GameObject)); }
 
 	protected static string TextOf(string name) { return Find(name).GetComponent<Text>().text; }

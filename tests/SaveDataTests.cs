@@ -33,7 +33,7 @@ public class SaveDataTests : Play
 
 		PlayerData loaded = Save;
 		Assert.Equal(42, loaded.currentLevel);
-		Assert.Equal(1234, Mathf.RoundToInt(loaded.gold / loaded.obfGold));
+		Assert.Equal(1234, Gold(loaded));
 		Assert.False(loaded.soundsOn);
 		Assert.True(((ChampionInfo)loaded.champions[3]).unlocked);
 		Assert.Equal(4, ((ChampionInfo)loaded.champions[3]).skillsLevels[2]);

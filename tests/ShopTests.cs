@@ -13,8 +13,6 @@ public class ShopTests : Play
 		return data;
 	}
 
-	static int Gold(PlayerData data) { return Mathf.RoundToInt(data.gold / data.obfGold); }
-
 	[Fact]
 	public void ShowsGoldAndWhatEachChampionNeeds()
 	{
