@@ -242,7 +242,7 @@ public class ProcessDataStorage {
 	}
 	public void Save(PlayerData gameSaveData) {
 		SetEnvironmentVariables();
-		System.IO.FileStream file = System.IO.File.Create(Application.persistentDataPath + "/playerInfo.dat");
+		using System.IO.FileStream file = System.IO.File.Create(Application.persistentDataPath + "/playerInfo.dat");
 		str = serializeStr(gameSaveData);
 		str = EncryptDecrypt (str);
 		bf.Serialize (file, str); 
@@ -256,7 +256,7 @@ public class ProcessDataStorage {
 		SetEnvironmentVariables();
 		PlayerData newGameSaveData;
 		if (System.IO.File.Exists(Application.persistentDataPath + "/playerInfo.dat")) {
-			System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/playerInfo.dat", System.IO.FileMode.Open); 
+			using System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/playerInfo.dat", System.IO.FileMode.Open); 
 			str = (String) bf.Deserialize (file);
 			file.Close();
 			str = EncryptDecrypt (str);

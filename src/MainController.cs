@@ -92,7 +92,7 @@ public class MainController : MonoBehaviour {
 
 	//информация о нажатых скиллах
 	private int activeSkillGlobal, activeSkillLocal;
-	private int[,] activeSkillParams = new int[10, 4];
+	private int[,] activeSkillParams = new int[25, 4];
     private int activeSkillTNumber;
 
 	//массив для точек поля, может быть на них какой-либо эффект
@@ -379,7 +379,7 @@ public class MainController : MonoBehaviour {
 		//музыка
 		if (gameSaveData.musicOn && SoundManager.instance != null && !SoundManager.instance.musicSource.isPlaying) {
 			//циклически проигрываем домашнюю мелодию
-			int trackNumber = UnityEngine.Random.Range(0, musicTracks.Length-1);
+			int trackNumber = UnityEngine.Random.Range(0, musicTracks.Length);
             SoundManager.instance.PlaySingle(1, musicTracks[trackNumber], 1f);
 		}
 	}
@@ -469,6 +469,7 @@ public class MainController : MonoBehaviour {
 		//узнаем, какой свайп и определяем в зависимости от него соседний объект
 		switch (swipeDirection) {
 		case Swipe.Tap:
+		case Swipe.None:
 			return;
 		case Swipe.Up:
 			adjY = y + 1;
@@ -632,7 +633,7 @@ public class MainController : MonoBehaviour {
 	//проверка на наличие 3-х и более итемов подряд
 	private void CheckCompleteLines() {
 
-		int itemType = 0, adjLength;
+		int itemType = 0, adjLength, collectedNumber = 0;
 		float PowerPoint = 0f, ManaPoint = 0f, PowerPointModifier = 0f;
 	    bool isMinionImproved = false;
 
@@ -683,6 +684,7 @@ public class MainController : MonoBehaviour {
 								PowerPoint += PowerPointModifier;
 							}
 							itemType = items [j, i].itemType;
+							if (itemType == itemsToCollectType) collectedNumber++;
 						}
 					} else {
 						items [j, i].itemObject.GetComponent<SpriteRenderer>().sprite = spritesMinions[1];
@@ -711,8 +713,8 @@ public class MainController : MonoBehaviour {
 				activeChampionInfo.manaCurrent = activeChampionInfo.manaMax;
 			}
 			//обрабатываем уровень со сбором итемов
-			if (PowerPointModifier > 0 && levelType == 5 && itemsToCollectType == itemType) {
-				itemsToCollectNumber -= matchCount;
+			if (PowerPointModifier > 0 && levelType == 5 && collectedNumber > 0) {
+				itemsToCollectNumber -= collectedNumber;
 				if (itemsToCollectNumber < 0) {
 					itemsToCollectNumber = 0;
 				}
@@ -1310,6 +1312,7 @@ public class MainController : MonoBehaviour {
 				}
 
 				currentSwipe.Normalize ();
+				swipeDirection = Swipe.None;
 
 				if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f) {
 					swipeDirection = Swipe.Up;
@@ -1344,6 +1347,7 @@ public class MainController : MonoBehaviour {
 
 				//normalize the 2d vector
 				currentSwipe.Normalize ();
+				swipeDirection = Swipe.None;
 
 				//swipe upwards
 				if (currentSwipe.y > 0f && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f) {
@@ -2049,6 +2053,7 @@ public class MainController : MonoBehaviour {
 			animations [activeSkillLocal].targetsPositions [animations [activeSkillLocal].targetsCounter] = new Vector3 (items [j, i].itemObject.transform.position.x, items [j, i].itemObject.transform.position.y - 1f, -5f);
 			break;
 		case 9:
+		case 17:
 			animations [activeSkillLocal].startPositions [animations [activeSkillLocal].targetsCounter] = new Vector3 (items[j, i].itemObject.transform.position.x, items[j, i].itemObject.transform.position.y, -5f);
 			animations [activeSkillLocal].targetsPositions[animations [activeSkillLocal].targetsCounter] = animations [activeSkillLocal].startPositions[animations [activeSkillLocal].targetsCounter];
 			break;
@@ -2236,6 +2241,7 @@ public class MainController : MonoBehaviour {
 				}
 				break;
 			case 9:
+			case 17:
 				Destroy (animations [i].animationObjects [0], 1f);
 				break;
 			case 13:

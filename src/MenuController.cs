@@ -113,7 +113,7 @@ public class MenuController : MonoBehaviour {
 
 	void Update() {
         if (gameSaveData.musicOn && SoundManager.instance != null && !SoundManager.instance.musicSource.isPlaying) {
-			int randomIndex = Random.Range(0, musicTracks.Length - 1);
+			int randomIndex = Random.Range(0, musicTracks.Length);
 			SoundManager.instance.PlaySingle(1, musicTracks[randomIndex], 1f);
 		}
 	}

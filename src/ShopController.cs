@@ -45,7 +45,7 @@ public class ShopController : MonoBehaviour {
 
 	void Update() {
 		if (gameSaveData.musicOn && SoundManager.instance != null && !SoundManager.instance.musicSource.isPlaying) {
-			int randomIndex = UnityEngine.Random.Range(0, musicTracks.Length - 1);
+			int randomIndex = UnityEngine.Random.Range(0, musicTracks.Length);
 			SoundManager.instance.PlaySingle(1, musicTracks[randomIndex], 1f);
 		}
 	}

@@ -26,6 +26,7 @@ public class SoundManager : MonoBehaviour, IStoreListener
 		}
 		else if (instance != this) {
 			Destroy(gameObject);
+			return;
 		}
 
 		DontDestroyOnLoad(gameObject);

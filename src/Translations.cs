@@ -58,6 +58,7 @@ public class Translations {
 		case 2 : fontName = "Chinese/mini-jian-yihei";
 			break;
 		}
+		this.textFont = (Font)Resources.Load("Fonts/" + fontName);
 	}
 
 	// Get the text translation for a specified object

@@ -133,6 +133,10 @@ public class BattleTests : Play
 		Assert.Equal("Mana: 0/3", TextOf("textMana"));
 		Assert.Equal("10", TextOf("textTowerDurability"));
 		for (int i = 0; i < 4; i++) Assert.False(Interactable("buttonSkill" + i));
+
+		CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+		Fight(11);
+		Assert.Equal("法力: 0/3", TextOf("textMana"));
 	}
 
 	[Fact]
@@ -201,6 +205,9 @@ public class BattleTests : Play
 		Drag(s[0], s[1], s[2], s[3]);
 		Assert.Equal("Turn: 3", TextOf("textTurn"));
 		Assert.True(a.itemObject != null);
+
+		Drag(s[0], s[1], s[0] + 1, s[1] + 1);
+		Assert.Equal("Turn: 3", TextOf("textTurn"));
 	}
 
 	[Fact]
@@ -295,6 +302,8 @@ public class BattleTests : Play
 			((ChampionInfo)data.champions[champion]).manaMax = 9;
 			Save = data;
 			MainController mc = Fight(11, champion, 1, new int[] { 1, 1, 1 });
+			// Skills 9 and 17 hit a 5 x 5 area: fill it with minions.
+			if (skill == 9 || skill == 17) for (int j = 3; j <= 7; j++) for (int i = 2; i <= 6; i++) MakeMinion(mc, i, j);
 			float total = 0f;
 			foreach (int[] m in Minions(mc))
 			{
@@ -302,7 +311,7 @@ public class BattleTests : Play
 				item.minionHP = item.minionHPMax = 1000f;
 				total += 1000f;
 			}
-			int[] t = Minions(mc)[0];
+			int[] t = skill == 9 || skill == 17 ? new int[] { 4, 5 } : Minions(mc)[0];
 			Item target = mc.items[t[1], t[0]];
 			string output = Type("click buttonSkill" + local);
 			if (mc.activeChampionData.isSkillshot[champion, local - 1] != 0) output += Tap(t[0], t[1]);
@@ -318,8 +327,7 @@ public class BattleTests : Play
 			if (skill != 4 && skill != 5) Assert.True(left < total, "skill " + skill + " dealt no damage");
 			if (targetDamage.ContainsKey(skill)) Assert.Equal(1000f - targetDamage[skill], target.minionHP);
 			if (targetEffect.ContainsKey(skill)) Assert.True(target.HasEffect(targetEffect[skill]), "skill " + skill + " put no effect");
-			// Skill 17 has no animation of its own: the stand-in object it makes is never removed, as in the game.
-			if (mc.animations[local].persistent || skill == 17) continue;
+			if (mc.animations[local].persistent) continue;
 			Type("frames 150");
 			foreach (GameObject prefab in mc.animationPrefabs)
 				Assert.True(GameObject.Find(prefab.name + "(Clone)") == null, "skill " + skill + " left " + prefab.name);
@@ -406,6 +414,15 @@ public class BattleTests : Play
 		mc.DamageMinion(siege[1], siege[0], 1000, 0);
 		Settle();
 		Assert.True(Shown("panelResults") && Shown("resultImage0") && Shown("TextVictory0"));
+
+		mc = Fight(84);
+		string icon = mc.itemsToCollectIcon.sprite.name;
+		int row = 1;
+		while (!Craft(mc, new[] { new[] { 1, row }, new[] { 2, row }, new[] { 3, row } }, icon[icon.Length - 1] - '0')) row++;
+		t = Minions(mc)[0];
+		mc.DamageMinion(t[1], t[0], 1000, 0);
+		Settle();
+		Assert.Equal("Level 84: Collect 2", TextOf("textTask"));
 	}
 
 	/// <summary>Sets the cells to the type when that makes them the board's only line.</summary>

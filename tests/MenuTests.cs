@@ -102,14 +102,19 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void LevelingShopAndBattleStartATrackWhenNoneIsPlaying()
+	public void EachScreenStartsAnyTrackWhenNoneIsPlaying()
 	{
 		Start("MainMenu");
-		foreach (string scene in new[] { "Leveling", "Shop", "Main" })
+		foreach (string scene in new[] { "MainMenu", "Leveling", "Shop", "Main" })
 		{
 			Type("load " + scene);
-			SoundManager.instance.StopPlay();
-			Assert.Contains("[audio] music: Track", Type("frames 1"));
+			string output = "";
+			for (int k = 0; k < 30; k++)
+			{
+				SoundManager.instance.StopPlay();
+				output += Type("frames 1");
+			}
+			Assert.Contains("[audio] music: Track3", output);
 		}
 	}
 }
