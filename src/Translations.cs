@@ -12,7 +12,6 @@ public class Translations {
 
 	public Translations () {
 		SetupLanguage();
-		this.textFont = (Font)Resources.Load("Fonts/" + fontName);
 	}
 
 	// Setting text for all scene components array
