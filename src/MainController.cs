@@ -322,7 +322,7 @@ public class MainController : MonoBehaviour {
 		if (actionState == 0) {
 			if (DetectInput()) {
 				//получаем координаты тапа
-				worldPoint = Camera.main.ScreenToWorldPoint ((Vector3)firstPressPos);
+				worldPoint = Camera.main.ScreenToWorldPoint (firstPressPos);
 				worldPoint.Set (worldPoint.x, worldPoint.y, 0f);
 
 				//возвращаем номер итема из входных координат
@@ -1947,7 +1947,7 @@ public class MainController : MonoBehaviour {
 			randomMinion = UnityEngine.Random.Range (0, counter);
 			items [miniones[randomMinion,0], miniones[randomMinion,1]].PutEffect (3, 4);
 			items [miniones[randomMinion,0], miniones[randomMinion,1]].DOTDamagedCurrentTurn = true;
-			items [miniones[randomMinion,0], miniones[randomMinion,1]].animationEffect [0] = (GameObject)Instantiate (animationPrefabs [3], new Vector3(items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.x, items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.y, -5f), Quaternion.identity);
+			items [miniones[randomMinion,0], miniones[randomMinion,1]].animationEffect [0] = Instantiate (animationPrefabs [3], new Vector3(items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.x, items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.y, -5f), Quaternion.identity);
 			items [miniones [randomMinion, 0], miniones [randomMinion, 1]].animationEffect [0].transform.parent = items [miniones [randomMinion, 0], miniones [randomMinion, 1]].itemObject.transform;
 			items [miniones [randomMinion, 0], miniones [randomMinion, 1]].itemObject.GetComponent<SpriteRenderer> ().color = new Color32 (163, 52, 188, 255);
 		}
@@ -2104,7 +2104,7 @@ public class MainController : MonoBehaviour {
 				}
 				float yOffset = k / 0.9f;
 				Vector3 pos = new Vector3 (items [j, i].itemObject.transform.position.x + xOffset, -3f - yOffset, -5f);
-				auxAnimationObjects [k] = (GameObject)Instantiate (animationObject, pos, Quaternion.identity);
+				auxAnimationObjects [k] = Instantiate (animationObject, pos, Quaternion.identity);
 			}
 			break;
 		case 18:
@@ -2114,7 +2114,7 @@ public class MainController : MonoBehaviour {
 		}
 
 		//создаем объект
-		animations[activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter] = (GameObject)Instantiate(animationObject, animations [activeSkillLocal].startPositions [animations [activeSkillLocal].targetsCounter], Quaternion.identity);
+		animations[activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter] = Instantiate(animationObject, animations [activeSkillLocal].startPositions [animations [activeSkillLocal].targetsCounter], Quaternion.identity);
 		animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.Rotate (0f, 0f, animationAngle);
 		animations [activeSkillLocal].magnitudes [animations [activeSkillLocal].targetsCounter] = (animations [activeSkillLocal].targetsPositions [animations [activeSkillLocal].targetsCounter] - animations [activeSkillLocal].startPositions [animations [activeSkillLocal].targetsCounter]).magnitude;
 
@@ -2581,7 +2581,7 @@ public class MainController : MonoBehaviour {
 		float height;
 		float width = 480.0f, height2 = 800.0f, PPU = 72.7272f;
 		float targetAspect = width / height2;
-		float windowAspect = (float)Screen.width / (float)Screen.height;
+		float windowAspect = (float)Screen.width / Screen.height;
 
 		if (windowAspect < targetAspect) 
 		{
