@@ -137,7 +137,7 @@ public class MainController : MonoBehaviour {
 
     private void Start () {
 
-		float timeOffset = 0f;
+		float iconOffset = 0f;
         
         //инициализируем значения игровых данных
         gameSaveData = processDataStorage.Load(); //CLOUD
@@ -283,23 +283,23 @@ public class MainController : MonoBehaviour {
 		}
 
 		//выставляем смещение иконки сбора объектов для разных языков
-		timeOffset = 0.0f;
+		iconOffset = 0.0f;
 		if (translations.GetLanguage () == 0) {
-			timeOffset += 0.5f;
+			iconOffset += 0.5f;
 		}
 		if (translations.GetLanguage () == 1) {
-			timeOffset += 1.5f;
+			iconOffset += 1.5f;
 		}
 		if(gameSaveData.currentLevel > 9) {
-			timeOffset += 0.2f;
+			iconOffset += 0.2f;
 		}
 		if(gameSaveData.currentLevel > 99) {
-			timeOffset += 0.2f;
+			iconOffset += 0.2f;
 		}
 		if(gameSaveData.currentLevel > 999) {
-			timeOffset += 0.2f;
+			iconOffset += 0.2f;
 		}
-		itemsToCollectIcon.gameObject.transform.position = new Vector3(itemsToCollectIcon.gameObject.transform.position.x + timeOffset, itemsToCollectIcon.gameObject.transform.position.y, itemsToCollectIcon.gameObject.transform.position.z);
+		itemsToCollectIcon.gameObject.transform.position = new Vector3(itemsToCollectIcon.gameObject.transform.position.x + iconOffset, itemsToCollectIcon.gameObject.transform.position.y, itemsToCollectIcon.gameObject.transform.position.z);
 
         if (gameSaveData.soundsOn && SoundManager.instance != null)
         {
@@ -795,16 +795,16 @@ public class MainController : MonoBehaviour {
 		for (int i = 1; i <= screenLinesNumberX; i++) {
 			
 			//перемежаем элементы оставшиеся
-			int currentELementsInStack = 0, k = 1, z = 1;
+			int currentElementsInStack = 0, k = 1, z = 1;
 			for(int j = 1; j <= allLinesNumberY; j++) {
 				if (items [j, i].match == true) {
 					for(int y = j; y <= allLinesNumberY-1; y++) {
 						items[y, i] = items[y+1, i];
 					}
-					if (currentELementsInStack < 99) {
+					if (currentElementsInStack < 99) {
 						j--;
 					}
-					currentELementsInStack++;
+					currentElementsInStack++;
 					z--;
 				} else {
 					tempItems[k, i] = items [j, i];
@@ -1407,11 +1407,11 @@ public class MainController : MonoBehaviour {
     {
         int activeSkillTMinHP = 0;
         int j1 = 0, i1 = 0;
-        int effType = 0;
+        int attempts = 0;
         int y = 0;
         int x = 0;
         int Th = 0, Tw = 0, ThA = 0, TwA = 0;
-        int LFArangeY = 5;
+        int tossRangeY = 5;
 
         //пром. переменные
         activeSkillTNumber = 0;
@@ -1629,7 +1629,7 @@ public class MainController : MonoBehaviour {
                 DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillTMinHP, 0);
                 break;
             case 11://сраг.меньер
-                effType = 0;
+                attempts = 0;
                 j1 = 0;
                 while(true) {
                     for (int j = 1; j <= screenLinesNumberY; j++) {
@@ -1653,8 +1653,8 @@ public class MainController : MonoBehaviour {
                         if (j1 >= 5)
                             break;
                     }
-                    effType++;
-                    if (j1 >= 5 || effType > 100)
+                    attempts++;
+                    if (j1 >= 5 || attempts > 100)
                         break;
                 }
                 break;
@@ -1739,9 +1739,9 @@ public class MainController : MonoBehaviour {
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
                 if (items [y, x].minionType == 2 || items [y, x].minionType == 3) {
-                    LFArangeY = 2;
+                    tossRangeY = 2;
                 }
-                ThA = activeSkillParams [0, 0] + LFArangeY; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
+                ThA = activeSkillParams [0, 0] + tossRangeY; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
                 for (int j = y; j <= ThA; j++) {
                     if (items [j, x].itemType != minionItemType)
                         continue;
@@ -1930,7 +1930,7 @@ public class MainController : MonoBehaviour {
 	//Добавляет эффект случайному миньону объекту
 	private void ApplyMaleficVisions() {
 		int randomMinion = 0;
-		int[,] miniones = new int[30,2];
+		int[,] minions = new int[30,2];
 		int counter = 0;
 		for (int i = 1; i <= screenLinesNumberX; i++) {
 			for (int j = 1; j <= screenLinesNumberY; j++) {
@@ -1938,18 +1938,18 @@ public class MainController : MonoBehaviour {
 					continue;
 				if (items [j, i].minionHP <= 0)
 					continue;
-				miniones [counter, 0] = j;
-				miniones [counter, 1] = i;
+				minions [counter, 0] = j;
+				minions [counter, 1] = i;
 				counter++;
 			}
 		}
 		if (counter > 0) {
 			randomMinion = UnityEngine.Random.Range (0, counter);
-			items [miniones[randomMinion,0], miniones[randomMinion,1]].PutEffect (3, 4);
-			items [miniones[randomMinion,0], miniones[randomMinion,1]].DOTDamagedCurrentTurn = true;
-			items [miniones[randomMinion,0], miniones[randomMinion,1]].animationEffect [0] = Instantiate (animationPrefabs [3], new Vector3(items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.x, items [miniones[randomMinion,0], miniones[randomMinion,1]].itemObject.transform.position.y, -5f), Quaternion.identity);
-			items [miniones [randomMinion, 0], miniones [randomMinion, 1]].animationEffect [0].transform.parent = items [miniones [randomMinion, 0], miniones [randomMinion, 1]].itemObject.transform;
-			items [miniones [randomMinion, 0], miniones [randomMinion, 1]].itemObject.GetComponent<SpriteRenderer> ().color = new Color32 (163, 52, 188, 255);
+			items [minions[randomMinion,0], minions[randomMinion,1]].PutEffect (3, 4);
+			items [minions[randomMinion,0], minions[randomMinion,1]].DOTDamagedCurrentTurn = true;
+			items [minions[randomMinion,0], minions[randomMinion,1]].animationEffect [0] = Instantiate (animationPrefabs [3], new Vector3(items [minions[randomMinion,0], minions[randomMinion,1]].itemObject.transform.position.x, items [minions[randomMinion,0], minions[randomMinion,1]].itemObject.transform.position.y, -5f), Quaternion.identity);
+			items [minions [randomMinion, 0], minions [randomMinion, 1]].animationEffect [0].transform.parent = items [minions [randomMinion, 0], minions [randomMinion, 1]].itemObject.transform;
+			items [minions [randomMinion, 0], minions [randomMinion, 1]].itemObject.GetComponent<SpriteRenderer> ().color = new Color32 (163, 52, 188, 255);
 		}
 	}
 
@@ -2157,8 +2157,8 @@ public class MainController : MonoBehaviour {
 			if (animations [i].persistent) continue;
 			//флаг завершения анимации
 			bool anyAnimationsInProgress = true;
-			float speed, offset, zPosition;
-			zPosition = 0.5f; //задержка уничтожения объекта по умолчанию
+			float speed, offset, destroyDelay;
+			destroyDelay = 0.5f; //задержка уничтожения объекта по умолчанию
 
 			switch (animations [i].skill) {
 			case 1:
@@ -2187,7 +2187,7 @@ public class MainController : MonoBehaviour {
 				case 18:
 					speed = 14f;
 					offset = 1f;
-					zPosition = 0.2f;
+					destroyDelay = 0.2f;
 					break;
 				}
 				for (int j = 0; j < animations [i].targetsCounter; j++) {
@@ -2207,7 +2207,7 @@ public class MainController : MonoBehaviour {
 							animations [i].targetsSequence++;
 							animations [i].animationObjects [j].SetActive(false);
 						}
-						Destroy (animations [i].animationObjects [j], zPosition);
+						Destroy (animations [i].animationObjects [j], destroyDelay);
 					}
 					//wait for the last bolt
 					if (animations [i].skill == 11) {
@@ -2274,7 +2274,7 @@ public class MainController : MonoBehaviour {
 				}
 				break;
 			case 16:
-				float alphaTmp = -1f;
+				float zPosition = -1f;
 				speed = 14f;
 				//move row
 				int xBound = (int)animations [i].targetsPositions [0].x;
@@ -2286,11 +2286,11 @@ public class MainController : MonoBehaviour {
 					if (j != animations [i].targets [0, 0])
 						speed = 5f;
 					if (items [j, xBound].itemType == minionItemType) {
-						alphaTmp = -1f;
+						zPosition = -1f;
 					} else {
-						alphaTmp = 0f;
+						zPosition = 0f;
 					}
-					items [j, xBound].itemObject.transform.position = Vector3.MoveTowards (items [j, xBound].itemObject.transform.position, new Vector3 (items [j, xBound].targetPoint.x, items [j, xBound].targetPoint.y, alphaTmp), speed * Time.deltaTime);
+					items [j, xBound].itemObject.transform.position = Vector3.MoveTowards (items [j, xBound].itemObject.transform.position, new Vector3 (items [j, xBound].targetPoint.x, items [j, xBound].targetPoint.y, zPosition), speed * Time.deltaTime);
 					if (items [j, xBound].itemObject.transform.position.x == items [j, xBound].targetPoint.x && items [j, xBound].itemObject.transform.position.y == items [j, xBound].targetPoint.y) {
 						items [j, xBound].isMoving = false;
 						anyAnimationsInProgress = true;
@@ -2480,7 +2480,7 @@ public class MainController : MonoBehaviour {
 
 	//пометить объекты на соседства смежные объекты
 	private void MarkAdjacentItems() {
-		int iAdj, jAdj, length, TMin;
+		int iAdj, jAdj, length, positionInLine;
 
 		for (int j = 1; j <= screenLinesNumberY; j++) {
 			for (int i = 1; i <= (screenLinesNumberX - 2); i++) {
@@ -2488,7 +2488,7 @@ public class MainController : MonoBehaviour {
 				//определяем смежные объекты по горизонтали
 				iAdj = i + 1;
 				length = 1;
-				TMin = 1;
+				positionInLine = 1;
 				for (; iAdj <= screenLinesNumberX; iAdj++) {
 					if (items [j, iAdj].itemType != items [j, i].itemType) {
 						break;
@@ -2506,10 +2506,10 @@ public class MainController : MonoBehaviour {
 					for (; iAdj < i + length; iAdj++) {
 						if (items [j, iAdj].iAdjacency == 0) {
 							items [j, iAdj].iAdjacency = length;
-							if (items [j, i].itemType == minionItemType && TMin == length / 2 + 1) {
+							if (items [j, i].itemType == minionItemType && positionInLine == length / 2 + 1) {
 								items [j, iAdj].minionToImprove = true;
 							}
-							TMin++;
+							positionInLine++;
 						}
 					}
 				}
@@ -2521,7 +2521,7 @@ public class MainController : MonoBehaviour {
 				//смежные по вертикали
 				jAdj = j + 1;
 				length = 1;
-				TMin = 1;
+				positionInLine = 1;
 				for (; jAdj <= screenLinesNumberY; jAdj++) {
 					if (items [jAdj, i].itemType != items [j, i].itemType) {
 						break;
@@ -2539,10 +2539,10 @@ public class MainController : MonoBehaviour {
 					for (; jAdj < j + length; jAdj++) {
 						if (items [jAdj, i].jAdjacency == 0) {
 							items [jAdj, i].jAdjacency = length;
-							if (items [j, i].itemType == minionItemType && TMin == length / 2 + 1) {
+							if (items [j, i].itemType == minionItemType && positionInLine == length / 2 + 1) {
 								items [jAdj, i].minionToImprove = true;
 							}
-							TMin++;
+							positionInLine++;
 						}
 					}
 				}
@@ -2579,14 +2579,14 @@ public class MainController : MonoBehaviour {
 	private void SetCamera()
 	{
 		float height;
-		float width = 480.0f, height2 = 800.0f, PPU = 72.7272f;
-		float targetAspect = width / height2;
+		float targetWidth = 480.0f, targetHeight = 800.0f, PPU = 72.7272f;
+		float targetAspect = targetWidth / targetHeight;
 		float windowAspect = (float)Screen.width / Screen.height;
 
 		if (windowAspect < targetAspect) 
 		{
 			float differenceInSize = targetAspect / windowAspect;
-			Camera.main.orthographicSize = height2 / 2 / PPU * differenceInSize;
+			Camera.main.orthographicSize = targetHeight / 2 / PPU * differenceInSize;
 			height = Camera.main.orthographicSize - 5.5f;
 			if (height > 0)
 			{
