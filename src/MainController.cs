@@ -93,7 +93,7 @@ public class MainController : MonoBehaviour {
 	//информация о нажатых скиллах
 	private int activeSkillGlobal, activeSkillLocal;
 	private int[,] activeSkillParams = new int[25, 4];
-    private int activeSkillTNumber;
+    private int activeSkillTargetsNumber;
 
 	//массив для точек поля, может быть на них какой-либо эффект
 	private FieldPoint[,] fieldPoints = new FieldPoint[11, 9];
@@ -1405,16 +1405,16 @@ public class MainController : MonoBehaviour {
     //ВТОРОЙ ЭТАП - ОБРАБОТКА НАЖАТИЙ НА ИГРОВЫЕ ЯЧЕЙКИ И ИКОНКИ УЛЬТ - СУТЬ ДЕЙСТВИЯ
     public void ProcessUserAction()
     {
-        int activeSkillTMinHP = 0;
-        int j1 = 0, i1 = 0;
+        int activeSkillDamage = 0;
+        int targetsCount = 0, minionsCount = 0;
         int attempts = 0;
         int y = 0;
         int x = 0;
-        int Th = 0, Tw = 0, ThA = 0, TwA = 0;
+        int jFrom = 0, iFrom = 0, jTo = 0, iTo = 0;
         int tossRangeY = 5;
 
         //пром. переменные
-        activeSkillTNumber = 0;
+        activeSkillTargetsNumber = 0;
         animations[activeSkillLocal].Clear();
 
         //если обрабатывается первый или второй - выходим и ждём
@@ -1454,7 +1454,7 @@ public class MainController : MonoBehaviour {
 
         //узнаем урон, который наносится
         if(activeSkillGlobal != 0) {
-            activeSkillTMinHP = activeChampionData.championsSkillsDamage[activeChampionInfo.id, activeSkillLocal - 1, activeChampionInfo.skillsLevels [activeSkillLocal - 1]-1];
+            activeSkillDamage = activeChampionData.championsSkillsDamage[activeChampionInfo.id, activeSkillLocal - 1, activeChampionInfo.skillsLevels [activeSkillLocal - 1]-1];
         }
 
         //звук
@@ -1467,11 +1467,11 @@ public class MainController : MonoBehaviour {
         {
             case 0:
                 //спец. атака
-                activeSkillTMinHP = activeChampionData.championsAALevels[activeChampionInfo.id, activeChampionInfo.paramsLevels[0]];
+                activeSkillDamage = activeChampionData.championsAALevels[activeChampionInfo.id, activeChampionInfo.paramsLevels[0]];
 				if (gameSaveData.activeElixir == 3) {
-					activeSkillTMinHP = Mathf.CeilToInt (activeSkillTMinHP * 1.5f);
+					activeSkillDamage = Mathf.CeilToInt (activeSkillDamage * 1.5f);
 				}
-                DamageMinion(activeSkillParams[0, 0], activeSkillParams[0, 1], activeSkillTMinHP, 0);
+                DamageMinion(activeSkillParams[0, 0], activeSkillParams[0, 1], activeSkillDamage, 0);
                 MarkObjectForShake(activeSkillParams[0, 0], activeSkillParams[0, 1], 0.5f, 10f, 0);
                 //щелчок
                 if (gameSaveData.soundsOn && SoundManager.instance != null)
@@ -1480,20 +1480,20 @@ public class MainController : MonoBehaviour {
                 }
                 break;
             case 1://мечебрюх
-                activeSkillTNumber = 1;
-                activeSkillParams[0, 2] = activeSkillTMinHP;
+                activeSkillTargetsNumber = 1;
+                activeSkillParams[0, 2] = activeSkillDamage;
                 activeSkillParams[0, 3] = 1;
-                DamageMinion(activeSkillParams[0, 0], activeSkillParams[0, 1], activeSkillTMinHP, 1); //меняем кнопки в этой функции
+                DamageMinion(activeSkillParams[0, 0], activeSkillParams[0, 1], activeSkillDamage, 1); //меняем кнопки в этой функции
                 SetActionAnimation(activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
             case 2://дикорост
-                activeSkillTNumber = 3;
+                activeSkillTargetsNumber = 3;
 
                 //генерим объекты
                 while(true) {
                     //чистим списки
-                    j1 = 0;
-                    i1 = 0;
+                    targetsCount = 0;
+                    minionsCount = 0;
                     for (int j = 1; j <= screenLinesNumberY; j++)
                     {
                         for (int i = 1; i <= screenLinesNumberX; i++)
@@ -1502,23 +1502,23 @@ public class MainController : MonoBehaviour {
                             {
                                 if (UnityEngine.Random.Range(0, 101) <= 30)
                                 {
-                                    activeSkillParams[j1, 0] = j;
-                                    activeSkillParams[j1, 1] = i;
-                                    activeSkillParams[j1, 2] = activeSkillTMinHP;
-                                    activeSkillParams[j1, 3] = 0;
-                                    j1++;
+                                    activeSkillParams[targetsCount, 0] = j;
+                                    activeSkillParams[targetsCount, 1] = i;
+                                    activeSkillParams[targetsCount, 2] = activeSkillDamage;
+                                    activeSkillParams[targetsCount, 3] = 0;
+                                    targetsCount++;
                                 }
-                                i1++;
-                                if (j1 == 3) break;
+                                minionsCount++;
+                                if (targetsCount == 3) break;
                             }
                         }
-                        if (j1 == 3) break;
+                        if (targetsCount == 3) break;
                     }
-                    if (j1 >= 3 || j1 >= i1) break;
+                    if (targetsCount >= 3 || targetsCount >= minionsCount) break;
                 }
                 
                 //наносим дамаг по ним с учетом списков
-                for (int t = 0; t < j1; t++)
+                for (int t = 0; t < targetsCount; t++)
                 {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                     SetActionAnimation (activeSkillGlobal, activeSkillParams [t, 0], activeSkillParams [t, 1]);
@@ -1530,8 +1530,8 @@ public class MainController : MonoBehaviour {
                         for (int j = 1; j <= screenLinesNumberY; j++) {
                             if (items [j, i].itemType != minionItemType)
                                 continue;
-                            DamageMinion(j, i, activeSkillTMinHP, 1);
-                            activeSkillTNumber++;
+                            DamageMinion(j, i, activeSkillDamage, 1);
+                            activeSkillTargetsNumber++;
                         }
                     }
                 }
@@ -1539,7 +1539,7 @@ public class MainController : MonoBehaviour {
                 break;
             case 4://гл.стена
                 for (int i = 1; i <= screenLinesNumberX; i++) {
-					fieldPoints [activeSkillParams [0, 0], i].SetPoint (activeSkillTMinHP, 0, 3); //Last param in Turns
+					fieldPoints [activeSkillParams [0, 0], i].SetPoint (activeSkillDamage, 0, 3); //Last param in Turns
                 }
                 SetActionAnimation (activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
@@ -1549,76 +1549,76 @@ public class MainController : MonoBehaviour {
                 SetActionAnimation (activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
             case 6://смертьзап.
-                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillTMinHP, 4);
+                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillDamage, 4);
                 items [activeSkillParams [0, 0], activeSkillParams [0, 1]].itemObject.GetComponent<SpriteRenderer> ().color = new Color32 (163, 52, 188, 255);
                 SetActionAnimation (activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
             case 7://м.снайпер
                 if (items [activeSkillParams [0, 0], activeSkillParams [0, 1]].minionHP < items [activeSkillParams [0, 0], activeSkillParams [0, 1]].minionHPMax) {
-                    activeSkillTMinHP *= 2;
+                    activeSkillDamage *= 2;
                 }
-                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillTMinHP, 0);
+                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillDamage, 0);
                 SetActionAnimation (activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
             case 8://разр.см
                 //генерим объекты
                 while(true) {
                     //чистим списки
-                    j1 = 0;
-                    i1 = 0;
+                    targetsCount = 0;
+                    minionsCount = 0;
                     for (int j = 1; j <= screenLinesNumberY; j++) {
                         for (int i = 1; i <= screenLinesNumberX; i++) {
                             if (items [j, i].itemType != minionItemType) continue;
-                            activeSkillParams [j1, 0] = j;
-                            activeSkillParams [j1, 1] = i;
+                            activeSkillParams [targetsCount, 0] = j;
+                            activeSkillParams [targetsCount, 1] = i;
                             if (items [j, i].minionHP < items [j, i].minionHPMax) {
-                                activeSkillParams [j1, 2] = activeSkillTMinHP * 2;
+                                activeSkillParams [targetsCount, 2] = activeSkillDamage * 2;
                             } else {
-                                activeSkillParams [j1, 2] = activeSkillTMinHP;
+                                activeSkillParams [targetsCount, 2] = activeSkillDamage;
                             }
-                            activeSkillParams [j1, 3] = 0;
-                            j1++;
-                            i1++;
-                            if (j1 == 3) break;
+                            activeSkillParams [targetsCount, 3] = 0;
+                            targetsCount++;
+                            minionsCount++;
+                            if (targetsCount == 3) break;
                         }
-                        if (j1 == 3) break;
+                        if (targetsCount == 3) break;
                     }
-                    if (j1 >= 3 || j1 >= i1) break;
+                    if (targetsCount >= 3 || targetsCount >= minionsCount) break;
                 }
                 //наносим дамаг по ним с учетом списков
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                     SetActionAnimation (activeSkillGlobal, activeSkillParams [t, 0], activeSkillParams [t, 1]);
                 }
                 break;
             case 9://тунг.удар
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
 
                 //активируем анимацию обязательно внутри малого цикла чтобы анимация была с теми же спрайтами
-                Th = activeSkillParams [0, 0] - 2; if (Th < 1) Th = 1;
-                Tw = activeSkillParams [0, 1] - 2; if (Tw < 1) Tw = 1;
-                ThA = activeSkillParams [0, 0] + 2; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                TwA = activeSkillParams [0, 1] + 2; if (TwA > screenLinesNumberX) TwA = screenLinesNumberX;
+                jFrom = activeSkillParams [0, 0] - 2; if (jFrom < 1) jFrom = 1;
+                iFrom = activeSkillParams [0, 1] - 2; if (iFrom < 1) iFrom = 1;
+                jTo = activeSkillParams [0, 0] + 2; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                iTo = activeSkillParams [0, 1] + 2; if (iTo > screenLinesNumberX) iTo = screenLinesNumberX;
 
-                for (int j = Th; j <= ThA; j++) {
-                    for (int i = Tw; i <= TwA; i++) {
+                for (int j = jFrom; j <= jTo; j++) {
+                    for (int i = iFrom; i <= iTo; i++) {
                         MarkObjectForShake (j, i, 0.7f, 15f, 0);
                         if (items [j, i].itemType != minionItemType)
                             continue;
-                        activeSkillParams [j1, 0] = j;
-                        activeSkillParams [j1, 1] = i;
+                        activeSkillParams [targetsCount, 0] = j;
+                        activeSkillParams [targetsCount, 1] = i;
                         if ((y != j || x != i)) {
-                            activeSkillParams [j1, 2] = Mathf.RoundToInt (activeSkillTMinHP / 2);
+                            activeSkillParams [targetsCount, 2] = Mathf.RoundToInt (activeSkillDamage / 2);
                         } else {
-                            activeSkillParams [j1, 2] = activeSkillTMinHP;
+                            activeSkillParams [targetsCount, 2] = activeSkillDamage;
                         }
-                        j1++;
+                        targetsCount++;
                     }
                 }
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                 }
                 SetActionAnimation (activeSkillGlobal, y, x);
@@ -1626,11 +1626,11 @@ public class MainController : MonoBehaviour {
             case 10://сиеня
                 items [activeSkillParams [0, 0], activeSkillParams [0, 1]].PutEffect (5, 7); //Последний PutEffect параметр - длительность
                 SetActionAnimation (activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
-                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillTMinHP, 0);
+                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillDamage, 0);
                 break;
             case 11://сраг.меньер
                 attempts = 0;
-                j1 = 0;
+                targetsCount = 0;
                 while(true) {
                     for (int j = 1; j <= screenLinesNumberY; j++) {
                         for (int i = 1; i <= screenLinesNumberX; i++) {
@@ -1642,89 +1642,89 @@ public class MainController : MonoBehaviour {
                                 continue;
                             if (j == y && i == x)
                                 continue;
-                            DamageMinion (j, i, activeSkillTMinHP, 0);
+                            DamageMinion (j, i, activeSkillDamage, 0);
                             SetActionAnimation (activeSkillGlobal, j, i);
-                            j1++;
+                            targetsCount++;
                             y = j;
                             x = i;
-                            if (j1 >= 5)
+                            if (targetsCount >= 5)
                                 break;
                         }
-                        if (j1 >= 5)
+                        if (targetsCount >= 5)
                             break;
                     }
                     attempts++;
-                    if (j1 >= 5 || attempts > 100)
+                    if (targetsCount >= 5 || attempts > 100)
                         break;
                 }
                 break;
             case 12://земг
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
-                Th = activeSkillParams [0, 0] - 1; if (Th < 1) Th = 1;
-                Tw = activeSkillParams [0, 1] - 1; if (Tw < 1) Tw = 1;
-                ThA = activeSkillParams [0, 0] + 1; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                TwA = activeSkillParams [0, 1] + 1; if (TwA > screenLinesNumberX) TwA = screenLinesNumberX;
-                for (int j = Th; j <= ThA; j++) {
-                    for (int i = Tw; i <= TwA; i++) {
-                        fieldPoints[j, i].SetPoint(activeSkillTMinHP, 0, 3);
-                        DamageMinion(j, i, activeSkillTMinHP, 0);
+                jFrom = activeSkillParams [0, 0] - 1; if (jFrom < 1) jFrom = 1;
+                iFrom = activeSkillParams [0, 1] - 1; if (iFrom < 1) iFrom = 1;
+                jTo = activeSkillParams [0, 0] + 1; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                iTo = activeSkillParams [0, 1] + 1; if (iTo > screenLinesNumberX) iTo = screenLinesNumberX;
+                for (int j = jFrom; j <= jTo; j++) {
+                    for (int i = iFrom; i <= iTo; i++) {
+                        fieldPoints[j, i].SetPoint(activeSkillDamage, 0, 3);
+                        DamageMinion(j, i, activeSkillDamage, 0);
                     }
                 }
                 SetActionAnimation(activeSkillGlobal, activeSkillParams[0, 0], activeSkillParams[0, 1]);
                 break;
             case 13://нем.стена
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
-                Th = activeSkillParams [0, 0] - 2; if (Th < 1) Th = 1;
-                ThA = activeSkillParams [0, 0] + 3; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                for (int j = Th; j <= ThA; j++) {
+                jFrom = activeSkillParams [0, 0] - 2; if (jFrom < 1) jFrom = 1;
+                jTo = activeSkillParams [0, 0] + 3; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                for (int j = jFrom; j <= jTo; j++) {
                     if (items [j, x].itemType != minionItemType)
                         continue;
-                    activeSkillParams [j1, 0] = j;
-                    activeSkillParams [j1, 1] = x;
-                    activeSkillParams [j1, 2] = activeSkillTMinHP;
-                    j1++;
-                    i1++;
+                    activeSkillParams [targetsCount, 0] = j;
+                    activeSkillParams [targetsCount, 1] = x;
+                    activeSkillParams [targetsCount, 2] = activeSkillDamage;
+                    targetsCount++;
+                    minionsCount++;
                 }
-                if (i1 >= 2 && attackCharge < activeChampionInfo.aaPool) {
+                if (minionsCount >= 2 && attackCharge < activeChampionInfo.aaPool) {
                     attackCharge += 1;
                 }
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                 }
                 SetActionAnimation (activeSkillGlobal, y, x);
                 break;
             case 14://имп.удар
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
-                Th = activeSkillParams [0, 0] - 1; if (Th < 1) Th = 1;
-                Tw = activeSkillParams [0, 1] - 1; if (Tw < 1) Tw = 1;
-                ThA = activeSkillParams [0, 0] + 1; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                TwA = activeSkillParams [0, 1] + 1; if (TwA > screenLinesNumberX) TwA = screenLinesNumberX;
-                for (int j = Th; j <= ThA; j++) {
-                    for (int i = Tw; i <= TwA; i++) {
+                jFrom = activeSkillParams [0, 0] - 1; if (jFrom < 1) jFrom = 1;
+                iFrom = activeSkillParams [0, 1] - 1; if (iFrom < 1) iFrom = 1;
+                jTo = activeSkillParams [0, 0] + 1; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                iTo = activeSkillParams [0, 1] + 1; if (iTo > screenLinesNumberX) iTo = screenLinesNumberX;
+                for (int j = jFrom; j <= jTo; j++) {
+                    for (int i = iFrom; i <= iTo; i++) {
                         if (j == y || i == x) {
                             if (items [j, i].itemType != minionItemType)
                                 continue;
-                            activeSkillParams [j1, 0] = j;
-                            activeSkillParams [j1, 1] = i;
-                            activeSkillParams [j1, 2] = activeSkillTMinHP;
-                            j1++;
-                            i1++;
+                            activeSkillParams [targetsCount, 0] = j;
+                            activeSkillParams [targetsCount, 1] = i;
+                            activeSkillParams [targetsCount, 2] = activeSkillDamage;
+                            targetsCount++;
+                            minionsCount++;
                         }
                     }
                 }
-                if (i1 >= 2 && attackCharge < activeChampionInfo.aaPool) {
+                if (minionsCount >= 2 && attackCharge < activeChampionInfo.aaPool) {
                     attackCharge += 1;
                 }
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                 }
                 SetActionAnimation (activeSkillGlobal, y, x);
@@ -1734,60 +1734,60 @@ public class MainController : MonoBehaviour {
                 break;
             case 16://регресс
                 //смотрим сколько объектов выше по столбцу
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
                 if (items [y, x].minionType == 2 || items [y, x].minionType == 3) {
                     tossRangeY = 2;
                 }
-                ThA = activeSkillParams [0, 0] + tossRangeY; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                for (int j = y; j <= ThA; j++) {
+                jTo = activeSkillParams [0, 0] + tossRangeY; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                for (int j = y; j <= jTo; j++) {
                     if (items [j, x].itemType != minionItemType)
                         continue;
-                    activeSkillParams [j1, 0] = j;
-                    activeSkillParams [j1, 1] = x;
-                    activeSkillParams [j1, 2] = activeSkillTMinHP;
-                    j1++;
-                    i1++;
+                    activeSkillParams [targetsCount, 0] = j;
+                    activeSkillParams [targetsCount, 1] = x;
+                    activeSkillParams [targetsCount, 2] = activeSkillDamage;
+                    targetsCount++;
+                    minionsCount++;
                 }
                 //наносим дамаг по ним с учетом списков
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 0);
                 }
                 //задаем анимацию отбрасывания
                 animations [activeSkillLocal].targets [animations [activeSkillLocal].targetsCounter, 0] = y;
                 animations [activeSkillLocal].targets [animations [activeSkillLocal].targetsCounter, 1] = x;
                 animations [activeSkillLocal].startPositions [animations [activeSkillLocal].targetsCounter] = new Vector3 (x, y, 0f);
-                animations [activeSkillLocal].targetsPositions [animations [activeSkillLocal].targetsCounter] = new Vector3 (x, ThA, 0f);
+                animations [activeSkillLocal].targetsPositions [animations [activeSkillLocal].targetsCounter] = new Vector3 (x, jTo, 0f);
                 animations [activeSkillLocal].targetsCounter++;
                 animations [activeSkillLocal].inProgress = true;
                 animations [activeSkillLocal].skill = activeSkillGlobal;
                 //отправляем цель на верхнюю позицию
                 items [y, x].isMoving = true;
-                items [y, x].targetPoint = items [ThA, x].itemObject.transform.position;
+                items [y, x].targetPoint = items [jTo, x].itemObject.transform.position;
                 break;
             case 17:
-                j1 = 0;
-                i1 = 0;
+                targetsCount = 0;
+                minionsCount = 0;
                 y = activeSkillParams[0, 0];
                 x = activeSkillParams[0, 1];
-                Th = activeSkillParams [0, 0] - 2; if (Th < 1) Th = 1;
-                Tw = activeSkillParams [0, 1] - 2; if (Tw < 1) Tw = 1;
-                ThA = activeSkillParams [0, 0] + 2; if (ThA > screenLinesNumberY) ThA = screenLinesNumberY;
-                TwA = activeSkillParams [0, 1] + 2; if (TwA > screenLinesNumberX) TwA = screenLinesNumberX;
-                for (int j = Th; j <= ThA; j++) {
-                    for (int i = Tw; i <= TwA; i++) {
+                jFrom = activeSkillParams [0, 0] - 2; if (jFrom < 1) jFrom = 1;
+                iFrom = activeSkillParams [0, 1] - 2; if (iFrom < 1) iFrom = 1;
+                jTo = activeSkillParams [0, 0] + 2; if (jTo > screenLinesNumberY) jTo = screenLinesNumberY;
+                iTo = activeSkillParams [0, 1] + 2; if (iTo > screenLinesNumberX) iTo = screenLinesNumberX;
+                for (int j = jFrom; j <= jTo; j++) {
+                    for (int i = iFrom; i <= iTo; i++) {
                         MarkObjectForShake (j, i, 0.7f, 15f, 0);
                         if (items [j, i].itemType != minionItemType)
                             continue;
-                        activeSkillParams [j1, 0] = j;
-                        activeSkillParams [j1, 1] = i;
-                        activeSkillParams [j1, 2] = activeSkillTMinHP;
-                        j1++;
+                        activeSkillParams [targetsCount, 0] = j;
+                        activeSkillParams [targetsCount, 1] = i;
+                        activeSkillParams [targetsCount, 2] = activeSkillDamage;
+                        targetsCount++;
                     }
                 }
-                for (int t = 0; t < j1; t++) {
+                for (int t = 0; t < targetsCount; t++) {
                     DamageMinion (activeSkillParams [t, 0], activeSkillParams [t, 1], activeSkillParams [t, 2], 6);
                 }
                 SetActionAnimation (activeSkillGlobal, y, x);
@@ -1798,11 +1798,11 @@ public class MainController : MonoBehaviour {
                         for (int j = 1; j <= activeSkillParams [0, 0] - 1; j++) {
                             if (items [j, i].itemType != minionItemType)
                                 continue;
-                            DamageMinion (j, i, activeSkillTMinHP / 2, 0);
+                            DamageMinion (j, i, activeSkillDamage / 2, 0);
                         }
                     }
                 }
-                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillTMinHP, 4);
+                DamageMinion (activeSkillParams [0, 0], activeSkillParams [0, 1], activeSkillDamage, 4);
                 SetActionAnimation (activeSkillGlobal, activeSkillParams [0, 0], activeSkillParams [0, 1]);
                 break;
 		}
