@@ -254,18 +254,15 @@ public class ProcessDataStorage {
 	public PlayerData Load() {
 		
 		SetEnvironmentVariables();
-		PlayerData newGameSaveData;
 		if (System.IO.File.Exists(Application.persistentDataPath + "/playerInfo.dat")) {
 			using System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/playerInfo.dat", System.IO.FileMode.Open); 
 			str = (String) bf.Deserialize (file);
 			file.Close();
 			str = EncryptDecrypt (str);
-			newGameSaveData = deserializeStr (str);
-			return newGameSaveData;
+			return deserializeStr (str);
 		}
 		else {
-			newGameSaveData =  new PlayerData(null);
-			return newGameSaveData;
+			return new PlayerData(null);
 		} 
 	}
 	

@@ -191,16 +191,15 @@ public class LevelingController : MonoBehaviour
         textElixirsCost.text = elixirsCost.ToString();
 
         // Restore scroll
-        int scrollPos = gameSaveData.activeChampionId;
+        scrollPosition = gameSaveData.activeChampionId;
         // Keeps the three visible slots inside the roster, which works out to
         // min(activeChampionId, total - 3). With 8 champions, active id 7 gives scroll 5, showing
         // ids 5 to 7, while active id 2 gives scroll 2.
-        if ((scrollPos + 1) > (gameSaveData.totalChampionsNumber - 1 - 2))
+        if ((scrollPosition + 1) > (gameSaveData.totalChampionsNumber - 1 - 2))
         {
-            scrollPos = gameSaveData.totalChampionsNumber - 1 - 2;
+            scrollPosition = gameSaveData.totalChampionsNumber - 1 - 2;
         }
 
-        this.scrollPosition = scrollPos;
         // Needs only gameSaveData and scrollPosition, so it can run before allChampionsData is
         // filled.
         this.UpdateChampionsPanel();

@@ -283,7 +283,6 @@ public class MainController : MonoBehaviour {
 		}
 
 		//выставляем смещение иконки сбора объектов для разных языков
-		iconOffset = 0.0f;
 		if (translations.GetLanguage () == 0) {
 			iconOffset += 0.5f;
 		}
@@ -546,12 +545,11 @@ public class MainController : MonoBehaviour {
 	public Item CreateNewItem(int j, int i) {
 		Item tempItem = new Item();
 		float itemZPosition = 0f;
-		int rand, minionsSpawnChanceMod;
+		int minionsSpawnChanceMod;
 
 		//получить случайный номер типа кристалла
 		for (int repeat = 0; repeat <= 999; repeat++) {
-            rand = UnityEngine.Random.Range(0, itemsNumber);
-		    objectType = rand;
+			objectType = UnityEngine.Random.Range(0, itemsNumber);
 			minionsSpawnChanceMod = minionsSpawnChance;
 			if (levelType == 4) {
 				minionsSpawnChanceMod-=1;
@@ -2428,8 +2426,7 @@ public class MainController : MonoBehaviour {
 	//анимация мигающей красной подсветки башни
 	private void AnimateTowerDamage() {
 		if (towerDamageAnimationTime <= 0) return;
-		int colorSwitch = 100;
-		colorSwitch = (int)(Mathf.PingPong (Time.time * 300f, 100f)) + 100;
+		int colorSwitch = (int)(Mathf.PingPong (Time.time * 300f, 100f)) + 100;
 		towerImageObject.GetComponent<Image> ().color = new Color32 (255, (byte)colorSwitch, (byte)colorSwitch, 255);
 		if (Time.time > towerDamageAnimationTime) {
 			towerDamageAnimationTime = 0f;
