@@ -24,7 +24,7 @@ public class MenuController : MonoBehaviour {
 	Translations translations;
 
 	private void Awake() {
-		string[] a = {
+		string[] textObjects = {
 			"TextPlayButton",
 			"TextOptionsButton",
 			"TextExitButton",
@@ -43,7 +43,7 @@ public class MenuController : MonoBehaviour {
 			"TextReturnButton"
 		};
 
-		string[] b = {
+		string[] texts = {
 			"Play",
 			"Options",
 			"Exit",
@@ -63,7 +63,7 @@ public class MenuController : MonoBehaviour {
 		};
 
 		translations = new Translations();
-		translations.TranslateAll(a,b);
+		translations.TranslateAll(textObjects, texts);
 
 		if (translations.GetLanguage() == 2) {
 			Title1Eng.SetActive(false);

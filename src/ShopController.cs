@@ -57,7 +57,7 @@ public class ShopController : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		
-		string[] a = {
+		string[] textObjects = {
 			"TextBuyGold1Button",
 			"TextBuyGold2Button",
 			"TextBuyGold3Button",
@@ -79,7 +79,7 @@ public class ShopController : MonoBehaviour {
 			"TextComingSoon9"
 		};
 		
-		string[] b = {
+		string[] texts = {
 			"Buy",
 			"Buy",
 			"Buy",
@@ -102,7 +102,7 @@ public class ShopController : MonoBehaviour {
 		};
 		
 		translations = new Translations();
-		translations.TranslateAll(a,b);
+		translations.TranslateAll(textObjects, texts);
 	}
 
 	public void BuyChampion(int id) {
