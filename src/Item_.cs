@@ -274,10 +274,10 @@ public class ProcessDataStorage {
 		return Convert.ToBase64String(ms.ToArray());
 	}
 	
-	private PlayerData deserializeStr (String byteArray) {
+	private PlayerData deserializeStr (String base64String) {
 		// deserializing existing file
 		// string to stream
-		System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Convert.FromBase64String(byteArray));
+		System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Convert.FromBase64String(base64String));
 		return (PlayerData) bf.Deserialize (ms);
 	}
 	
