@@ -1121,17 +1121,17 @@ public class MainController : MonoBehaviour {
 					SoundManager.instance.PlaySingle(1, musicDefeat, 0.8f);
 				}
 
-				//по-русски - TextDefeat[0]
-				//по-английски - TextDefeat[1]
+				//по-английски - TextDefeat[0]
+				//по-русски - TextDefeat[1]
 				switch(translations.GetLanguage()) {
 
-				case 0: //русский
+				case 0: //английский
 					TextDefeat [0].SetActive (true);
 					break; 
-				case 1: //английский
+				case 1: //русский
 					TextDefeat [1].SetActive (true);
 					break;
-                case 2: //испанский
+                case 2: //китайский
                     TextDefeat[2].SetActive(true);
                     break;
                 }
@@ -1151,10 +1151,10 @@ public class MainController : MonoBehaviour {
 
 				//выводим плашку победы на том языке, который используется
 				switch (translations.GetLanguage()) {
-				case 0: //русский
+				case 0: //английский
                         TextVictory[0].SetActive(true);
 					break;
-				case 1: //английский
+				case 1: //русский
 						TextVictory[1].SetActive(true);
                     break;
                 case 2:
