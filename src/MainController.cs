@@ -2124,8 +2124,8 @@ public class MainController : MonoBehaviour {
 			animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.parent = items [j, i].itemObject.transform;
 			break;
 		case 8:
-			Vector3 targetPoint1 = new Vector3 (animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.x, animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.y - 0.85f, animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.z);
-			animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.RotateAround (targetPoint1, transform.forward, 45f);
+			Vector3 targetPoint = new Vector3 (animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.x, animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.y - 0.85f, animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.position.z);
+			animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].transform.RotateAround (targetPoint, transform.forward, 45f);
 			animations [activeSkillLocal].animationObjects [animations [activeSkillLocal].targetsCounter].SetActive(false);
 			break;
 		case 11:
@@ -2195,10 +2195,10 @@ public class MainController : MonoBehaviour {
 						animations [i].animationObjects [j].SetActive(true);
 					}
 					//move spear
-					Vector3 pos = animations [i].targetsPositions [j]-animations [i].startPositions [j];
+					Vector3 direction = animations [i].targetsPositions [j]-animations [i].startPositions [j];
 					if (animations [i].distances [j] < animations [i].magnitudes [j] - offset) {
-						animations [i].distances [j] += (pos.normalized * Time.deltaTime * speed).magnitude;
-						animations [i].animationObjects [j].transform.Translate (pos.normalized * Time.deltaTime * speed, Space.World);
+						animations [i].distances [j] += (direction.normalized * Time.deltaTime * speed).magnitude;
+						animations [i].animationObjects [j].transform.Translate (direction.normalized * Time.deltaTime * speed, Space.World);
 						anyAnimationsInProgress = false;
 					} else {
 						if (animations [i].skill == 11) {
@@ -2249,16 +2249,16 @@ public class MainController : MonoBehaviour {
 			case 15:
 				speed = 5.5f;
 				offset = 0.2f;
-				float TH = 0.3f;
-				Vector3 pos2 = new Vector3 (animations [i].animationObjects [0].transform.position.x, 6.5f, -5f)-new Vector3 (animations [i].animationObjects [0].transform.position.x, -2f, -5f);
+				float hitDistance = 0.3f;
+				Vector3 boltDirection = new Vector3 (animations [i].animationObjects [0].transform.position.x, 6.5f, -5f)-new Vector3 (animations [i].animationObjects [0].transform.position.x, -2f, -5f);
 				for (int j = 0; j < 10; j++) {
 					if (auxAnimationObjects [j].activeSelf) {
 						//find next minions
 						int[] firstAliveMinion = FindFirstAliveMinionY(animations [i].startPositions [0]);
 						//move bolt
 						float distToTarget = Vector3.Distance(auxAnimationObjects [j].transform.position, new Vector3 (items [firstAliveMinion[1], firstAliveMinion[0]].itemObject.transform.position.x, items [firstAliveMinion[1], firstAliveMinion[0]].itemObject.transform.position.y, -5f));
-						if (distToTarget > TH) {
-							auxAnimationObjects [j].transform.Translate (pos2.normalized * Time.deltaTime * speed, Space.World);
+						if (distToTarget > hitDistance) {
+							auxAnimationObjects [j].transform.Translate (boltDirection.normalized * Time.deltaTime * speed, Space.World);
 							anyAnimationsInProgress = false;
 						} else {
 							DamageMinion (firstAliveMinion [1], firstAliveMinion [0], activeChampionData.championsSkillsDamage [activeChampionInfo.id, 2, activeChampionInfo.skillsLevels [2]-1], 0);
