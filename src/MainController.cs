@@ -554,7 +554,7 @@ public class MainController : MonoBehaviour {
 			if (levelType == 4) {
 				minionsSpawnChanceMod-=1;
 			}
-			if (j <= 9 && minionsAtStart > 0 && levelType != 3) {
+			if (j <= screenLinesNumberY && minionsAtStart > 0 && levelType != 3) {
 				minionsSpawnChanceMod += 10;
 			}
 			if (UnityEngine.Random.Range (1, 101) <= minionsSpawnChanceMod && j >= 5) {
